@@ -1,0 +1,32 @@
+namespace VelleMex.Entity.AI
+{
+    /// <summary>
+    /// С вероятностью идёт домой, если ушла дальше 8 блоков
+    /// </summary>
+    public class EntityAIFollowHome : EntityAIBase
+    {
+        private readonly float probability;
+        private readonly float speed;
+
+        public EntityAIFollowHome(EntityLiving entity, float probability, float speed)
+        {
+            this.entity = entity;
+            this.probability = probability;
+            this.speed = speed;
+            SetMutexBits(1);
+        }
+
+        public override bool ShouldExecute()
+        {
+            return entity.HasPosHome() && entity.World.Rnd.NextFloat() < probability && entity.GetDistance(entity.GetPosHome()) > 8f;
+        }
+
+        public override void StartExecuting()
+        {
+            var home = entity.GetPosHome().ToVec3Center();
+            entity.GetNavigator().TryMoveToXYZ(home.x, home.y, home.z, speed, false);
+        }
+
+        public override bool ContinueExecuting() => !entity.GetNavigator().NoPath();
+    }
+}

@@ -1,0 +1,18 @@
+namespace VelleMex.Entity.AI
+{
+    /// <summary>
+    /// Держится на воде
+    /// </summary>
+    public class EntityAISwimming : EntityAIBase
+    {
+        public EntityAISwimming(EntityLiving entity)
+        {
+            this.entity = entity;
+            SetMutexBits(4);
+        }
+
+        public override bool ShouldExecute() => entity.IsInWater();
+
+        public override void UpdateTask() => entity.Motion.y += .04f;
+    }
+}

@@ -1,0 +1,69 @@
+using VelleMex.Glm;
+using VelleMex.World;
+
+namespace VelleMex.Entity.AI.PathFinding
+{
+    /// <summary>
+    /// Навигатор: ведёт сущность по прямой к цели, если путь проходим
+    /// </summary>
+    public abstract class PathNavigate
+    {
+        protected readonly EntityLiving entity;
+        protected readonly WorldBase world;
+        private vec3 target;
+        private float speed;
+        private float stopDistance;
+        private int ticks;
+        private bool noPath = true;
+
+        protected PathNavigate(EntityLiving entity, WorldBase world)
+        {
+            this.entity = entity;
+            this.world = world;
+        }
+
+        /// <summary>
+        /// Идти к точке, stopNear - остановиться в 2 блоках (за сущностью)
+        /// </summary>
+        public bool TryMoveToXYZ(float x, float y, float z, float speed, bool stopNear)
+        {
+            vec3 to = new vec3(x, y, z);
+            if (!CanNavigate(entity.Position, to))
+            {
+                return false;
+            }
+            target = to;
+            this.speed = speed;
+            stopDistance = stopNear ? 2f : .5f;
+            ticks = 0;
+            noPath = false;
+            return true;
+        }
+
+        protected abstract bool CanNavigate(vec3 from, vec3 to);
+
+        public bool NoPath() => noPath;
+
+        public void ClearPathEntity() => noPath = true;
+
+        /// <summary>
+        /// Задаёт движение к цели; путь кончается у цели или через 400 тактов
+        /// </summary>
+        public void OnUpdateNavigation()
+        {
+            if (!noPath)
+            {
+                vec3 d = target - entity.Position;
+                d.y = 0;
+                if (glm.distance(d, new vec3(0)) < stopDistance || ++ticks > 400)
+                {
+                    noPath = true;
+                    return;
+                }
+                d = d.normalize() * (speed * entity.speed);
+                entity.Motion.x = d.x;
+                entity.Motion.z = d.z;
+            }
+        }
+    }
+}

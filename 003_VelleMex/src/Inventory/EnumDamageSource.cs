@@ -1,0 +1,10 @@
+namespace VelleMex.Inventory
+{
+    /// <summary>
+    /// Источник урона
+    /// </summary>
+    public enum EnumDamageSource
+    {
+        Attack, Piece
+    }
+}

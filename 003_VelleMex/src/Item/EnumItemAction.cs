@@ -1,0 +1,10 @@
+namespace VelleMex.Item
+{
+    /// <summary>
+    /// Действие при использовании предмета
+    /// </summary>
+    public enum EnumItemAction
+    {
+        None, Musket
+    }
+}

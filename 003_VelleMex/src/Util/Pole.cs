@@ -1,0 +1,10 @@
+namespace VelleMex.Util
+{
+    /// <summary>
+    /// Сторона
+    /// </summary>
+    public enum Pole
+    {
+        All, Up, Down, East, West, North, South
+    }
+}

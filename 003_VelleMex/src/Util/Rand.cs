@@ -1,0 +1,16 @@
+using System;
+
+namespace VelleMex.Util
+{
+    /// <summary>
+    /// Генератор случайных чисел с зерном
+    /// </summary>
+    public class Rand : Random
+    {
+        public Rand(int seed) : base(seed) { }
+
+        public float NextFloat() => (float)NextDouble();
+
+        public bool NextBool() => Next(2) == 0;
+    }
+}

@@ -1,0 +1,4 @@
+namespace VelleMex.Util
+{
+    public delegate void StringEventHandler(object sender, StringEventArgs e);
+}

@@ -1,0 +1,19 @@
+namespace VelleMex.World.Block
+{
+    /// <summary>
+    /// Блок и его дополнительные данные
+    /// </summary>
+    public struct BlockState
+    {
+        public int id;
+        public int met;
+
+        public BlockState(EnumBlock eBlock, int met = 0)
+        {
+            id = (int)eBlock;
+            this.met = met;
+        }
+
+        public BlockBase GetBlock() => Blocks.GetBlockCache((EnumBlock)id);
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleMex.World.Block
+{
+    public enum EnumBlock
+    {
+        Air, Stone, Dirt, Turf, Water, Door, Torch, Furnace, Box
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelleMex.World.Block
+{
+    public enum EnumMaterial
+    {
+        Air, Solid, Water, Door, Decor
+    }
+}

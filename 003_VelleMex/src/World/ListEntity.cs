@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using VelleMex.Entity;
+
+namespace VelleMex.World
+{
+    /// <summary>
+    /// Загруженные сущности по идентификатору
+    /// </summary>
+    public class ListEntity : Dictionary<ushort, EntityBase>
+    {
+        public EntityBase Get(ushort id)
+        {
+            TryGetValue(id, out EntityBase entity);
+            return entity;
+        }
+    }
+}
