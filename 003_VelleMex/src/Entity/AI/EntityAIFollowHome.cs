@@ -1,24 +1,26 @@
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// С вероятностью идёт домой, если ушла дальше 8 блоков
+    /// С вероятностью идёт домой, если ушла дальше distance
     /// </summary>
     public class EntityAIFollowHome : EntityAIBase
     {
         private readonly float probability;
         private readonly float speed;
+        private readonly float distance;
 
-        public EntityAIFollowHome(EntityLiving entity, float probability, float speed)
+        public EntityAIFollowHome(EntityLiving entity, float probability, float speed, float distance = 8f)
         {
             this.entity = entity;
             this.probability = probability;
             this.speed = speed;
+            this.distance = distance;
             SetMutexBits(1);
         }
 
         public override bool ShouldExecute()
         {
-            return entity.HasPosHome() && entity.World.Rnd.NextFloat() < probability && entity.GetDistance(entity.GetPosHome()) > 8f;
+            return entity.HasPosHome() && entity.World.Rnd.NextFloat() < probability && entity.GetDistance(entity.GetPosHome()) > distance;
         }
 
         public override void StartExecuting()
