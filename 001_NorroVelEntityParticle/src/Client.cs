@@ -6,12 +6,12 @@ namespace NorroVel
     public static class Client
     {
         /// <summary>
-        /// Язык текстов лога сервера: 0 английский, 1 русский
+        /// Language of the server's log texts: 0 English, 1 Russian
         /// </summary>
         private static int language;
 
         /// <summary>
-        /// Создаёт списки предметов и блоков
+        /// Makes the item and block lists
         /// </summary>
         public static void InitializedAll()
         {

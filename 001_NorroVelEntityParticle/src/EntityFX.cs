@@ -5,7 +5,7 @@ using VelleMex.World;
 namespace NorroVel.Entity.Particle
 {
     /// <summary>
-    /// Частица: кадр текстуры, цвет, масштаб и возраст читает рендер
+    /// A particle; the renderer reads its frame, colour, scale and age
     /// </summary>
     public class EntityFX : EntityBase
     {
@@ -26,7 +26,7 @@ namespace NorroVel.Entity.Particle
         }
 
         /// <summary>
-        /// Возраст, полёт без столкновений и смерть по возрасту
+        /// Ages, flies without collision and dies at its maximum age
         /// </summary>
         public override void Update()
         {
@@ -37,7 +37,7 @@ namespace NorroVel.Entity.Particle
         }
 
         /// <summary>
-        /// Свет мира в позиции частицы: x - от блоков, y - небо
+        /// World light at the particle: x from blocks, y from the sky
         /// </summary>
         public virtual vec2 GetBrightnessForRender() => World.GetLightBrightness(GetBlockPos());
     }

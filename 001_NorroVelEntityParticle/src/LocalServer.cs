@@ -11,7 +11,7 @@ using VelleMex.World;
 namespace NorroVel
 {
     /// <summary>
-    /// Локальный сервер: мир в своём потоке 20 тактов в секунду, порт TCP и консоль
+    /// Runs a world on its own thread at 20 ticks a second, with a TCP port and the console
     /// </summary>
     public class LocalServer
     {
@@ -22,7 +22,7 @@ namespace NorroVel
         public WorldServer World { get; private set; }
 
         /// <summary>
-        /// Сид мира каждого слота
+        /// The world seed of each slot
         /// </summary>
         private static readonly Dictionary<byte, long> seeds = new Dictionary<byte, long>();
         private readonly ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
@@ -86,9 +86,6 @@ namespace NorroVel
             }
         }
 
-        /// <summary>
-        /// Открыть порт TCP для игроков
-        /// </summary>
         public void OpenNet(int port)
         {
             lock (commands)
@@ -112,7 +109,7 @@ namespace NorroVel
         }
 
         /// <summary>
-        /// Команда консоли выполняется в такте мира, ответ идёт в лог
+        /// The command runs in a world tick; its answer goes to the log
         /// </summary>
         public void ExecutionCommandConsole(string text)
         {
@@ -127,7 +124,7 @@ namespace NorroVel
         }
 
         /// <summary>
-        /// Просит мир остановиться и сразу возвращается
+        /// Asks the world to stop and returns at once
         /// </summary>
         public void ExitingWorld(string reason)
         {

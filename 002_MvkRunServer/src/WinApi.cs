@@ -5,7 +5,7 @@ namespace MvkLauncher
     public static class WinApi
     {
         /// <summary>
-        /// Точность системного таймера в миллисекундах
+        /// Timer resolution in milliseconds
         /// </summary>
         [DllImport("winmm.dll", EntryPoint = "timeBeginPeriod")]
         public static extern uint TimeBeginPeriod(uint uMilliseconds);

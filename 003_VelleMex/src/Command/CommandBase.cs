@@ -2,9 +2,6 @@ using VelleMex.World;
 
 namespace VelleMex.Command
 {
-    /// <summary>
-    /// Команда консоли
-    /// </summary>
     public abstract class CommandBase
     {
         public string Name { get; protected set; }

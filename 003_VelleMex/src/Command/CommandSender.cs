@@ -1,7 +1,7 @@
 namespace VelleMex.Command
 {
     /// <summary>
-    /// Кто отправил команду
+    /// Who sent the command line
     /// </summary>
     public class CommandSender
     {

@@ -8,7 +8,7 @@ using VelleMex.World.Block;
 namespace VelleMex.Entity
 {
     /// <summary>
-    /// Базовая сущность: позиция, движение с гравитацией и столкновением с блоками
+    /// Position and movement with gravity and collision against blocks
     /// </summary>
     public abstract class EntityBase
     {
@@ -21,11 +21,11 @@ namespace VelleMex.Entity
         public bool OnGround { get; protected set; }
         public bool IsDead { get; private set; }
         /// <summary>
-        /// Сколько тактов прожила
+        /// Ticks lived
         /// </summary>
         public int EntityAge { get; protected set; }
         /// <summary>
-        /// На сколько блоков может шагнуть вверх
+        /// How many blocks it can step up
         /// </summary>
         public float StepHeight { get; protected set; }
         protected Rand rand;
@@ -81,7 +81,7 @@ namespace VelleMex.Entity
         }
 
         /// <summary>
-        /// Перемещение шагами не больше полублока, упор в блок гасит движение по этой оси
+        /// Moves in steps of at most half a block; a block in the way stops the motion on that axis
         /// </summary>
         private void MoveEntity(vec3 motion)
         {

@@ -7,14 +7,11 @@ using VelleMex.World;
 
 namespace VelleMex.Entity
 {
-    /// <summary>
-    /// Сущность с инвентарём
-    /// </summary>
     public abstract class EntityInventory : EntityLiving
     {
         public IInventory Inventory { get; protected set; }
         /// <summary>
-        /// Предмет в руке и одежда, как их последний раз отправили игрокам
+        /// Held item and clothing as last sent to players
         /// </summary>
         protected ItemStack[] previousEquipment = new ItemStack[9];
 
@@ -26,7 +23,7 @@ namespace VelleMex.Entity
         }
 
         /// <summary>
-        /// Выбросить стек: scatter - в случайную сторону, far - дальше
+        /// scatter throws a random way, far throws farther
         /// </summary>
         public void DropItem(ItemStack stack, bool scatter, bool far)
         {
@@ -38,7 +35,7 @@ namespace VelleMex.Entity
         }
 
         /// <summary>
-        /// Сущность подобрала предмет
+        /// The entity picked up an item
         /// </summary>
         public virtual void PickUpAnItem(EntityItem entityItem) { }
 

@@ -13,7 +13,7 @@ using VelleMex.World.Block;
 namespace VelleMex.Entity
 {
     /// <summary>
-    /// Живая сущность: здоровье, урон, цели, дом, поворот головы и задачи ИИ
+    /// Health, damage, targets, home, head rotation and AI tasks
     /// </summary>
     public abstract class EntityLiving : EntityBase
     {
@@ -21,11 +21,11 @@ namespace VelleMex.Entity
         public float RotationYawHead { get; private set; }
         public float RotationPitch { get; private set; }
         /// <summary>
-        /// Скорость ходьбы за такт
+        /// Walking speed a tick
         /// </summary>
         public float speed = .1f;
         /// <summary>
-        /// Не исчезает сама
+        /// Never despawns
         /// </summary>
         protected bool persistenceRequired;
         protected AssetsSample[] samplesHurt = { AssetsSample.DamageHit1 };
@@ -34,7 +34,7 @@ namespace VelleMex.Entity
         private readonly EntityLookHelper lookHelper;
         private EntityLiving attackTarget;
         /// <summary>
-        /// Последний нападавший и такт, когда он был замечен
+        /// The last attacker and the tick it was last seen
         /// </summary>
         private EntityLiving aiTarget;
         private int aiTargetTime;
@@ -68,7 +68,7 @@ namespace VelleMex.Entity
         public EntityLiving GetAITarget() => aiTarget;
 
         /// <summary>
-        /// Продлевает память о последнем нападавшем
+        /// Keeps the last attacker remembered
         /// </summary>
         public void UpLastAttacker() => aiTargetTime = EntityAge;
 
@@ -95,7 +95,7 @@ namespace VelleMex.Entity
         }
 
         /// <summary>
-        /// Урон с учётом брони, true - урон прошёл
+        /// Damage through armour; true when it was dealt
         /// </summary>
         public bool AttackEntityFrom(EnumDamageSource source, float amount, EntityLiving attacker, EnumBodyDamage enumBody)
         {
@@ -126,7 +126,7 @@ namespace VelleMex.Entity
         protected virtual float ApplyArmor(EnumDamageSource source, EnumBodyDamage enumBody, float amount) => amount;
 
         /// <summary>
-        /// Может ли сущность быть атакована этим нападающим
+        /// Whether this attacker may hurt the entity
         /// </summary>
         protected virtual bool AttackCheck(EntityLiving entityAttacks) => true;
 
@@ -145,7 +145,7 @@ namespace VelleMex.Entity
         public void SwingItem() => ((WorldServer)World).SendToPlayersNear(Position, "Swing " + Id);
 
         /// <summary>
-        /// Видна ли цель: не дальше maxDistance и без блоков на луче от глаз или центра до головы или центра цели
+        /// Target within maxDistance with no block on the ray from the eyes or centre to its head or centre
         /// </summary>
         public bool IsEntityVisible(EntityLiving target, float maxDistance, bool fromEyes, bool toHead, float distance = -1f)
         {
@@ -162,7 +162,7 @@ namespace VelleMex.Entity
         public virtual void OnInteract(EntityPlayerServer entityPlayer) { }
 
         /// <summary>
-        /// Перед появлением в мире
+        /// Before it appears in the world
         /// </summary>
         public virtual void BeforeDrop() { }
 

@@ -25,7 +25,7 @@ namespace VelleMex.Glm
         public static vec3 operator *(vec3 a, float s) => new vec3(a.x * s, a.y * s, a.z * s);
 
         /// <summary>
-        /// Вектор той же направленности длиной 1, нулевой остаётся нулевым
+        /// Unit vector of the same direction; zero stays zero
         /// </summary>
         public vec3 normalize()
         {

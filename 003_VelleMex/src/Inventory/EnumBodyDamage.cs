@@ -1,7 +1,7 @@
 namespace VelleMex.Inventory
 {
     /// <summary>
-    /// Часть тела, по которой пришёлся урон
+    /// Body part that took the damage
     /// </summary>
     public enum EnumBodyDamage
     {

@@ -1,8 +1,5 @@
 namespace VelleMex.Inventory
 {
-    /// <summary>
-    /// Источник урона
-    /// </summary>
     public enum EnumDamageSource
     {
         Attack, Piece

@@ -3,9 +3,6 @@ using VelleMex.NBT;
 
 namespace VelleMex.Inventory
 {
-    /// <summary>
-    /// Инвентарь сущности
-    /// </summary>
     public interface IInventory
     {
         ItemStack GetCurrentItem();

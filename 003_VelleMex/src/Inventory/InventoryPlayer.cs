@@ -3,20 +3,17 @@ using VelleMex.Item;
 
 namespace VelleMex.Inventory
 {
-    /// <summary>
-    /// Инвентарь игрока
-    /// </summary>
     public class InventoryPlayer : InventoryHuman
     {
         public InventoryPlayer(EntityPlayer player) : base(player) { }
 
         /// <summary>
-        /// Нет предмета в руке
+        /// No item held
         /// </summary>
         public bool IsItemNull() => GetCurrentItem() == null;
 
         /// <summary>
-        /// Есть ли предмет в основном инвентаре, spend - забрать один
+        /// Whether the main inventory holds the item; spend removes one
         /// </summary>
         public bool SpendItemToInventory(ItemBase item, bool spend)
         {
@@ -36,7 +33,7 @@ namespace VelleMex.Inventory
         }
 
         /// <summary>
-        /// Отправить игроку предмет в руке
+        /// Sends the held slot to the player
         /// </summary>
         public void SendSetSlotPlayer()
         {

@@ -3,7 +3,7 @@ namespace VelleMex.Inventory
     public static class InventoryStatic
     {
         /// <summary>
-        /// Ячейка одежды, которая защищает часть тела: -1 нет, -2 вся одежда
+        /// Cloth slot guarding the body part: -1 none, -2 all clothing
         /// </summary>
         public static int GetIdArmorFromCloth(EnumBodyDamage enumBody)
         {

@@ -1,7 +1,7 @@
 namespace VelleMex.Item
 {
     /// <summary>
-    /// Одежда, число - ячейка одежды
+    /// Clothing; the number is its cloth slot
     /// </summary>
     public enum EnumCloth
     {

@@ -1,7 +1,7 @@
 namespace VelleMex.Item
 {
     /// <summary>
-    /// Предметы, Block - отметка пустого
+    /// Items; Block marks none
     /// </summary>
     public enum EnumItem
     {

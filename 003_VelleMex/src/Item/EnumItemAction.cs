@@ -1,7 +1,7 @@
 namespace VelleMex.Item
 {
     /// <summary>
-    /// Действие при использовании предмета
+    /// What using the item does
     /// </summary>
     public enum EnumItemAction
     {

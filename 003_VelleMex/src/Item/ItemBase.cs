@@ -4,9 +4,6 @@ using VelleMex.World;
 
 namespace VelleMex.Item
 {
-    /// <summary>
-    /// Базовый предмет
-    /// </summary>
     public class ItemBase
     {
         public EnumItem EItem { get; }
@@ -17,7 +14,7 @@ namespace VelleMex.Item
         public ItemQuadSide[] Quads { get; protected set; }
         public EnumItemAction itemUseAction = EnumItemAction.None;
         /// <summary>
-        /// Урон, который добавляет предмет в руке
+        /// Damage the held item adds
         /// </summary>
         protected float damageToAttack;
 

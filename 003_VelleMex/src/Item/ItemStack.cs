@@ -5,9 +5,6 @@ using VelleMex.World.Item;
 
 namespace VelleMex.Item
 {
-    /// <summary>
-    /// Стек предметов
-    /// </summary>
     public class ItemStack
     {
         public ItemBase Item { get; }
@@ -26,7 +23,7 @@ namespace VelleMex.Item
         public ItemStack Copy() => new ItemStack(Item, Amount, ItemDamage);
 
         /// <summary>
-        /// Износ инструмента, true - предмет сломан и убран из руки
+        /// Wears the tool; true when it broke and left the hand
         /// </summary>
         public bool DamageItemTool(WorldServer world, int amount, EntityPlayer player, vec3 pos, bool creative)
         {

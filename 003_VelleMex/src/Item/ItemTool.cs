@@ -1,8 +1,5 @@
 namespace VelleMex.Item
 {
-    /// <summary>
-    /// Инструмент
-    /// </summary>
     public class ItemTool : ItemBase
     {
         public ItemTool(EnumItem eItem, int numberTexture, int maxDamage, float damage) : base(eItem, numberTexture, 1)

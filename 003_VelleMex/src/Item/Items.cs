@@ -3,7 +3,7 @@ using VelleMex.Item.List;
 namespace VelleMex.Item
 {
     /// <summary>
-    /// Единственные экземпляры предметов
+    /// The one instance of each item
     /// </summary>
     public static class Items
     {

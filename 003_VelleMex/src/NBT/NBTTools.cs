@@ -6,7 +6,7 @@ namespace VelleMex.NBT
     public static class NBTTools
     {
         /// <summary>
-        /// Записывает непустые стеки вместе с номером ячейки
+        /// Writes the non-empty stacks with their slot
         /// </summary>
         public static void ItemStacksWriteToNBT(TagCompound nbt, string name, ItemStack[] stacks)
         {

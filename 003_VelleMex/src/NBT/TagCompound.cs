@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace VelleMex.NBT
 {
     /// <summary>
-    /// Именованные значения сохраняемых данных, в памяти
+    /// Named values of saved data, in memory
     /// </summary>
     public class TagCompound : Dictionary<string, object> { }
 }

@@ -3,7 +3,7 @@ using VelleMex.Util;
 namespace VelleMex.Resource
 {
     /// <summary>
-    /// Сторона модели предмета для рендера: текстура и рамка
+    /// A side of an item model for the renderer: texture and box
     /// </summary>
     public class ItemQuadSide
     {

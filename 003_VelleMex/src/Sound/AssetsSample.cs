@@ -1,8 +1,5 @@
 namespace VelleMex.Sound
 {
-    /// <summary>
-    /// Звуковые сэмплы
-    /// </summary>
     public enum AssetsSample
     {
         MobPoacherAttack, MobPoacherStand, MobPoacherComeOver, MobPoacherDoNotHide, MobPoacherWillFindYou,

@@ -1,7 +1,7 @@
 namespace VelleMex.Sound
 {
     /// <summary>
-    /// Фразы, порядок совпадает с сэмплами браконьера
+    /// Phrases, in the order of the poacher's samples
     /// </summary>
     public enum EnumSoundSay
     {

@@ -2,9 +2,6 @@ using VelleMex.Glm;
 
 namespace VelleMex.Util
 {
-    /// <summary>
-    /// Ограничительная рамка
-    /// </summary>
     public class AxisAlignedBB
     {
         public vec3 Min { get; }
@@ -17,7 +14,7 @@ namespace VelleMex.Util
         }
 
         /// <summary>
-        /// Рамка, расширенная на vec с каждой стороны
+        /// The box grown by vec on each side
         /// </summary>
         public AxisAlignedBB Expand(vec3 vec) => new AxisAlignedBB(Min - vec, Max + vec);
 

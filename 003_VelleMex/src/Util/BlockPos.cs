@@ -2,9 +2,6 @@ using VelleMex.Glm;
 
 namespace VelleMex.Util
 {
-    /// <summary>
-    /// Позиция блока
-    /// </summary>
     public class BlockPos
     {
         public int X { get; set; }

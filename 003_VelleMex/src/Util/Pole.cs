@@ -1,8 +1,5 @@
 namespace VelleMex.Util
 {
-    /// <summary>
-    /// Сторона
-    /// </summary>
     public enum Pole
     {
         All, Up, Down, East, West, North, South

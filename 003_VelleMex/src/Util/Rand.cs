@@ -3,7 +3,7 @@ using System;
 namespace VelleMex.Util
 {
     /// <summary>
-    /// Генератор случайных чисел с зерном
+    /// Seeded random numbers
     /// </summary>
     public class Rand : Random
     {

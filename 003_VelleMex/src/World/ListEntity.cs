@@ -4,7 +4,7 @@ using VelleMex.Entity;
 namespace VelleMex.World
 {
     /// <summary>
-    /// Загруженные сущности по идентификатору
+    /// Loaded entities by id
     /// </summary>
     public class ListEntity : Dictionary<ushort, EntityBase>
     {

@@ -12,7 +12,7 @@ using VelleMex.World.Chunk;
 namespace VelleMex.World
 {
     /// <summary>
-    /// Мир: чанки, блоки и сущности
+    /// Chunks, blocks and entities
     /// </summary>
     public abstract class WorldBase
     {
@@ -41,7 +41,7 @@ namespace VelleMex.World
         }
 
         /// <summary>
-        /// Свет в блоке: x - от блока, y - небо
+        /// Light at a block: x from the block, y the sky
         /// </summary>
         public vec2 GetLightBrightness(BlockPos pos)
         {
@@ -49,7 +49,7 @@ namespace VelleMex.World
         }
 
         /// <summary>
-        /// Нет ли на прямой между точками блоков, мешающих движению
+        /// No block that stops movement on the line between the points
         /// </summary>
         public bool IsLineFree(vec3 from, vec3 to)
         {
@@ -78,7 +78,7 @@ namespace VelleMex.World
         }
 
         /// <summary>
-        /// Ближайшая сущность в пределах distance, isVisible - только видимая с глаз сущности
+        /// Nearest entity within distance; isVisible wants it seen from the entity's eyes
         /// </summary>
         public EntityBase FindNearestEntityByDistance(ChunkBase.EnumEntityClassAABB classAABB, float distance, EntityBase entity, bool isVisible)
         {
@@ -107,7 +107,7 @@ namespace VelleMex.World
         public void PlaySoundFireIgnite(vec3 pos, bool loud) => PlaySound(AssetsSample.FireIgnite, pos, loud ? 1f : .5f, 1f);
 
         /// <summary>
-        /// Такт мира: обновляет живые сущности и убирает мёртвые
+        /// Updates the living entities and removes the dead
         /// </summary>
         public virtual void Tick()
         {

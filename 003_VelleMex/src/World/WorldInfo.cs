@@ -1,8 +1,5 @@
 namespace VelleMex.World
 {
-    /// <summary>
-    /// Данные мира
-    /// </summary>
     public class WorldInfo
     {
         public long Seed { get; }

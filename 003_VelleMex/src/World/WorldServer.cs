@@ -9,9 +9,6 @@ using VelleMex.World.Item;
 
 namespace VelleMex.World
 {
-    /// <summary>
-    /// Мир на сервере
-    /// </summary>
     public class WorldServer : WorldBase
     {
         public WorldInfo Info { get; }
@@ -19,7 +16,7 @@ namespace VelleMex.World
         private readonly CommandBase[] commands;
 
         /// <summary>
-        /// Создаёт мир и загружает чанки в обзоре MvkStatic.OverviewChunkMaxNet вокруг спавна
+        /// Loads the chunks within MvkStatic.OverviewChunkMaxNet of the spawn
         /// </summary>
         public WorldServer(long seed) : base(new Rand((int)seed))
         {
@@ -37,7 +34,7 @@ namespace VelleMex.World
         }
 
         /// <summary>
-        /// Выполняет строку консоли и возвращает ответ
+        /// Runs a console line and returns its answer
         /// </summary>
         public string ExecuteCommand(string line)
         {
@@ -53,7 +50,7 @@ namespace VelleMex.World
         }
 
         /// <summary>
-        /// Отправляет пакет игрокам в пределах 64 блоков
+        /// Sends a packet to players within 64 blocks
         /// </summary>
         public void SendToPlayersNear(vec3 pos, string packet)
         {

@@ -1,13 +1,13 @@
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Переключает сущность между спокойствием и агрессией
+    /// Switches the entity between calm and aggression
     /// </summary>
     public abstract class EntityAIAggressived : EntityAIBase
     {
         protected readonly float probability;
         /// <summary>
-        /// Есть цель атаки
+        /// There is a target to attack
         /// </summary>
         protected bool attack;
         protected bool aggressive;

@@ -3,7 +3,7 @@ using VelleMex.Inventory;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Цель ближе distance: подходит и бьёт предметом в руке раз в attackInterval тактов
+    /// Target nearer than distance: walks up and hits with the held item every attackInterval ticks
     /// </summary>
     public class EntityAIAttackOnCollide : EntityAIBase
     {

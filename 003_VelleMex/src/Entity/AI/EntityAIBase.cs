@@ -1,13 +1,10 @@
 namespace VelleMex.Entity.AI
 {
-    /// <summary>
-    /// Задача ИИ
-    /// </summary>
     public abstract class EntityAIBase
     {
         protected EntityLiving entity;
         /// <summary>
-        /// Задачи с пересекающимися битами не выполняются вместе, 0 - выполняется рядом со всеми
+        /// Tasks whose bits overlap never run together; 0 runs beside all
         /// </summary>
         private int mutexBits;
 

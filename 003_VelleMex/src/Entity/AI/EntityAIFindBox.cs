@@ -5,7 +5,7 @@ using VelleMex.World.Block;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Ищет ящик, подходит и проверяет его
+    /// Finds a box, walks to it and checks it
     /// </summary>
     public class EntityAIFindBox : EntityAIFindItem
     {

@@ -3,7 +3,7 @@ using VelleMex.World.Block;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Ищет печь и греется у неё
+    /// Finds a furnace and warms up by it
     /// </summary>
     public class EntityAIFindFurnace : EntityAIFindItem
     {

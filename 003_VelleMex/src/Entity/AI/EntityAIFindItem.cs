@@ -5,7 +5,7 @@ using VelleMex.World.Block;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// С вероятностью ищет блок рядом, идёт к нему и выполняет действие
+    /// With the probability looks for a block nearby, walks to it and acts on it
     /// </summary>
     public abstract class EntityAIFindItem : EntityAIBase
     {
@@ -49,17 +49,17 @@ namespace VelleMex.Entity.AI
         }
 
         /// <summary>
-        /// Проверка блока, при совпадении запоминает blockPos
+        /// Tests a block; a match keeps blockPos
         /// </summary>
         protected abstract bool Check(int x, int y, int z);
 
         /// <summary>
-        /// Действие у найденного блока
+        /// Action at the block found
         /// </summary>
         protected abstract void Action();
 
         /// <summary>
-        /// Совпадает ли блок, для Check
+        /// Whether the block is eBlock, for Check
         /// </summary>
         protected bool CheckBlock(int x, int y, int z, EnumBlock eBlock)
         {

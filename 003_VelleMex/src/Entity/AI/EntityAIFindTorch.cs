@@ -4,7 +4,7 @@ using VelleMex.World.Block;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Ищет факел, подходит и рассказывает
+    /// Finds a torch, walks to it and tells
     /// </summary>
     public class EntityAIFindTorch : EntityAIFindItem
     {

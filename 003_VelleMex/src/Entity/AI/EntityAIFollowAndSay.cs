@@ -4,7 +4,7 @@ using VelleMex.World.Chunk;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// С вероятностью подходит к ближнему игроку и зовёт его
+    /// With the probability walks to the nearest player and calls him
     /// </summary>
     public class EntityAIFollowAndSay : EntityAIBase
     {

@@ -1,7 +1,7 @@
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// С вероятностью идёт домой, если ушла дальше distance
+    /// With the probability walks home when farther than distance
     /// </summary>
     public class EntityAIFollowHome : EntityAIBase
     {

@@ -3,7 +3,7 @@ using VelleMex.World.Chunk;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Идёт к ближней сущности класса в пределах distanceMax, пока она дальше distanceMin
+    /// Follows the nearest entity of the class within distanceMax while it is farther than distanceMin
     /// </summary>
     public class EntityAIFollowPlayer : EntityAIBase
     {

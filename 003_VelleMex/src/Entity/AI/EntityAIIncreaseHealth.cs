@@ -1,7 +1,7 @@
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Раз в 40 тактов прибавляет единицу здоровья
+    /// Adds one health every 40 ticks
     /// </summary>
     public class EntityAIIncreaseHealth : EntityAIBase
     {

@@ -4,7 +4,7 @@ using VelleMex.Glm;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// С вероятностью смотрит в случайную сторону
+    /// With a small probability looks a random way
     /// </summary>
     public class EntityAILookIdle : EntityAIBase
     {

@@ -1,7 +1,7 @@
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Спокойная сущность, ушедшая от дома дальше distance, с вероятностью бежит домой
+    /// A calm entity farther than distance from home runs home with the probability
     /// </summary>
     public class EntityAINoAggressionRunHome : EntityAIFollowHome
     {

@@ -3,7 +3,7 @@ using VelleMex.Sound;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// С вероятностью поёт, если агрессия сущности равна aggressive
+    /// With the probability sings while the entity's aggression equals aggressive
     /// </summary>
     public class EntityAISing : EntityAIBase
     {

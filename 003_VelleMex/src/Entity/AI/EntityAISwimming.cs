@@ -1,7 +1,7 @@
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Держится на воде
+    /// Keeps afloat
     /// </summary>
     public class EntityAISwimming : EntityAIBase
     {

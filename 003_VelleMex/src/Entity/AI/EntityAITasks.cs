@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Список задач: меньший номер раньше и вытесняет больший с пересекающимися битами
+    /// Tasks by priority: a lower number runs first and displaces a higher one whose bits overlap
     /// </summary>
     public class EntityAITasks
     {
@@ -59,7 +59,7 @@ namespace VelleMex.Entity.AI
         }
 
         /// <summary>
-        /// Никакая выполняемая задача с номером не больше и пересекающимися битами не мешает
+        /// No running task with a number not above it and overlapping bits is in the way
         /// </summary>
         private bool CanUse(Entry entry) => !list.Exists(o => o.running && o.priority <= entry.priority && IsConflict(o, entry));
 

@@ -1,7 +1,7 @@
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Изредка идёт в случайную точку в 10 блоках
+    /// Now and then walks to a random point within 10 blocks
     /// </summary>
     public class EntityAIWander : EntityAIBase
     {

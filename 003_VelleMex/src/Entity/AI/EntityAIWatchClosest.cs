@@ -3,7 +3,7 @@ using VelleMex.World.Chunk;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// С вероятностью смотрит 40 тактов на ближнего игрока в пределах distance
+    /// With the probability watches the nearest player within distance for 40 ticks
     /// </summary>
     public class EntityAIWatchClosest : EntityAIBase
     {

@@ -4,7 +4,7 @@ using VelleMex.Glm;
 namespace VelleMex.Entity.AI
 {
     /// <summary>
-    /// Поворачивает голову к точке, не больше заданных градусов за такт
+    /// Turns the head toward a point, at most the given degrees a tick
     /// </summary>
     public class EntityLookHelper
     {

@@ -5,7 +5,7 @@ using VelleMex.World;
 namespace VelleMex.Entity.List
 {
     /// <summary>
-    /// Предмет, лежащий в мире
+    /// An item lying in the world
     /// </summary>
     public class EntityItem : EntityBase
     {

@@ -9,7 +9,7 @@ using VelleMex.World.Chunk;
 namespace VelleMex.Entity.List
 {
     /// <summary>
-    /// Летящий заряд: от глаз стрелка по повороту его головы, ранит первого живого на пути
+    /// A shot: from the thrower's eyes along its head's rotation, hurts the first living entity in its way
     /// </summary>
     public class EntityPiece : EntityBase
     {

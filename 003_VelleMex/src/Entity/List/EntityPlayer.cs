@@ -4,14 +4,11 @@ using VelleMex.World;
 
 namespace VelleMex.Entity.List
 {
-    /// <summary>
-    /// Игрок
-    /// </summary>
     public abstract class EntityPlayer : EntityInventory
     {
         public InventoryPlayer InventPlayer { get; }
         /// <summary>
-        /// Урон отключён
+        /// Takes no damage
         /// </summary>
         public bool DisableDamage { get; set; }
         public int Experience { get; set; }
@@ -26,7 +23,7 @@ namespace VelleMex.Entity.List
         }
 
         /// <summary>
-        /// Начать использовать предмет в руке на ticks тактов
+        /// Uses the held item for ticks ticks
         /// </summary>
         public void SetItemInUse(ItemStack stack, int ticks)
         {

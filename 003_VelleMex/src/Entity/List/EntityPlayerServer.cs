@@ -5,12 +5,12 @@ using VelleMex.World;
 namespace VelleMex.Entity.List
 {
     /// <summary>
-    /// Игрок на сервере: действия клиента приходят его методами, отправленное ему копится в Packets
+    /// Server side of a player: the client's actions arrive as its methods, what is sent to it is kept in Packets
     /// </summary>
     public class EntityPlayerServer : EntityPlayer
     {
         /// <summary>
-        /// Что сервер отправил игроку, по порядку
+        /// What the server sent the player, in order
         /// </summary>
         public List<string> Packets { get; } = new List<string>();
 
@@ -19,7 +19,7 @@ namespace VelleMex.Entity.List
         public void SendPacket(string packet) => Packets.Add(packet);
 
         /// <summary>
-        /// Правый клик предметом в руке
+        /// Right click with the held item
         /// </summary>
         public void ItemRightClick()
         {
@@ -31,7 +31,7 @@ namespace VelleMex.Entity.List
         }
 
         /// <summary>
-        /// Левый клик предметом в руке
+        /// Left click with the held item
         /// </summary>
         public void ItemLeftClick()
         {
@@ -43,7 +43,7 @@ namespace VelleMex.Entity.List
         }
 
         /// <summary>
-        /// Взаимодействие с сущностью
+        /// Use an entity
         /// </summary>
         public void UseEntity(ushort id)
         {

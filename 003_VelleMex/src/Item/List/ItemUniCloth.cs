@@ -1,7 +1,7 @@
 namespace VelleMex.Item.List
 {
     /// <summary>
-    /// Одежда с бронёй
+    /// Clothing with armour
     /// </summary>
     public class ItemUniCloth : ItemBase
     {

@@ -3,7 +3,7 @@ using VelleMex.Item;
 namespace VelleMex.TileEntity.List
 {
     /// <summary>
-    /// Ящик на 8 ячеек
+    /// A box of 8 slots
     /// </summary>
     public class TileEntityStorage
     {

@@ -5,15 +5,12 @@ using VelleMex.Util;
 
 namespace VelleMex.World.Block
 {
-    /// <summary>
-    /// Базовый блок
-    /// </summary>
     public class BlockBase
     {
         public EnumBlock EBlock { get; }
         public MaterialBase Material { get; }
         /// <summary>
-        /// Свет, который даёт сам блок, 0..1
+        /// Light the block gives, 0..1
         /// </summary>
         public float LightValue { get; }
 
@@ -25,7 +22,7 @@ namespace VelleMex.World.Block
         }
 
         /// <summary>
-        /// Мешает ли блок движению
+        /// Whether the block stops movement
         /// </summary>
         public virtual bool IsCollidable(int met) => Material.EMaterial == EnumMaterial.Solid;
 

@@ -5,7 +5,7 @@ using VelleMex.Util;
 namespace VelleMex.World.Block
 {
     /// <summary>
-    /// Дверь, бит 0 met - открыта
+    /// A door; bit 0 of met is open
     /// </summary>
     public class BlockDoor : BlockBase
     {
@@ -14,7 +14,7 @@ namespace VelleMex.World.Block
         public override bool IsCollidable(int met) => (met & 1) == 0;
 
         /// <summary>
-        /// Открывает или закрывает дверь вместе с её верхней или нижней половиной
+        /// Opens or closes the door with its upper or lower half
         /// </summary>
         public override bool OnBlockActivated(WorldBase worldIn, EntityPlayer entityPlayer, BlockPos blockPos, BlockState state, Pole side, vec3 facing)
         {

@@ -1,7 +1,7 @@
 namespace VelleMex.World.Block
 {
     /// <summary>
-    /// Блок и его дополнительные данные
+    /// A block and its extra data
     /// </summary>
     public struct BlockState
     {

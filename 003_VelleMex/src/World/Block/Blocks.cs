@@ -1,8 +1,5 @@
 namespace VelleMex.World.Block
 {
-    /// <summary>
-    /// Список блоков
-    /// </summary>
     public static class Blocks
     {
         private static BlockBase[] blocks;

@@ -1,8 +1,5 @@
 namespace VelleMex.World.Block
 {
-    /// <summary>
-    /// Материал блока
-    /// </summary>
     public class MaterialBase
     {
         public EnumMaterial EMaterial { get; }

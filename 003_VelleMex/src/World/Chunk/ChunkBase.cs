@@ -7,7 +7,7 @@ using VelleMex.World.Block;
 namespace VelleMex.World.Chunk
 {
     /// <summary>
-    /// Чанк 16 x 16 столбцов высотой 128, блок и met в одном ushort
+    /// 16 x 16 columns 128 high, a block and its met in one ushort
     /// </summary>
     public class ChunkBase
     {
@@ -23,7 +23,7 @@ namespace VelleMex.World.Chunk
 
         private readonly ushort[] data = new ushort[16 * 16 * HEIGHT];
         /// <summary>
-        /// Тайлы ящиков по локальной позиции
+        /// Box tiles by local position
         /// </summary>
         private readonly Dictionary<BlockPos, TileEntityStorage> tileEntities = new Dictionary<BlockPos, TileEntityStorage>();
 
@@ -44,7 +44,7 @@ namespace VelleMex.World.Chunk
         }
 
         /// <summary>
-        /// Ставит блок, ящик получает свой тайл
+        /// Sets a block; a box gets its tile
         /// </summary>
         public void SetBlockState(int x, int y, int z, BlockState state)
         {
@@ -67,7 +67,7 @@ namespace VelleMex.World.Chunk
         }
 
         /// <summary>
-        /// Свет блока: x - от самого блока, y - небо (1, если выше нет твёрдого блока)
+        /// Light of a block: x from the block itself, y the sky (1 when nothing solid is above)
         /// </summary>
         public vec2 GetLight(int x, int y, int z)
         {

@@ -5,7 +5,7 @@ using VelleMex.World.Gen;
 namespace VelleMex.World.Chunk
 {
     /// <summary>
-    /// Загруженные чанки мира, новые генерируются
+    /// Loaded chunks of the world; new ones are generated
     /// </summary>
     public class ChunkProvider
     {

@@ -8,7 +8,7 @@ using VelleMex.World.Gen.Structure;
 namespace VelleMex.World.Gen
 {
     /// <summary>
-    /// Генерация рельефа по биомам и построек
+    /// Terrain by biomes, then the structures
     /// </summary>
     public class ChunkProviderGenerateBase
     {
@@ -27,7 +27,7 @@ namespace VelleMex.World.Gen
         public EnumBiome GetBiome(int x, int z) => (EnumBiome)GenLayerBiome.GetInts(x, z, 1, 1)[0];
 
         /// <summary>
-        /// Высота первого блока воздуха над землёй, плавно между центрами ячеек биомов
+        /// Height of the first air block above ground, smooth between biome cell centres
         /// </summary>
         public int GetHeight(int x, int z)
         {
@@ -49,7 +49,7 @@ namespace VelleMex.World.Gen
         }
 
         /// <summary>
-        /// Наименьшая (x) и наибольшая (y) высота области
+        /// Lowest (x) and highest (y) height of the area
         /// </summary>
         public vec2i GetGenHeightMinMax(int x, int z, int w, int h)
         {

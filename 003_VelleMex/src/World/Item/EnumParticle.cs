@@ -1,7 +1,7 @@
 namespace VelleMex.World.Item
 {
     /// <summary>
-    /// Частицы, которые сервер отправляет клиентам
+    /// Particles the server sends to clients
     /// </summary>
     public enum EnumParticle
     {

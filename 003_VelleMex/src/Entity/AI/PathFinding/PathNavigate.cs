@@ -4,7 +4,7 @@ using VelleMex.World;
 namespace VelleMex.Entity.AI.PathFinding
 {
     /// <summary>
-    /// Навигатор: ведёт сущность по прямой к цели, если путь проходим
+    /// Leads the entity in a straight line to a target when the way is passable
     /// </summary>
     public abstract class PathNavigate
     {
@@ -23,7 +23,7 @@ namespace VelleMex.Entity.AI.PathFinding
         }
 
         /// <summary>
-        /// Идти к точке, stopNear - остановиться в 2 блоках (за сущностью)
+        /// stopNear stops 2 blocks short, for following an entity
         /// </summary>
         public bool TryMoveToXYZ(float x, float y, float z, float speed, bool stopNear)
         {
@@ -47,7 +47,7 @@ namespace VelleMex.Entity.AI.PathFinding
         public void ClearPathEntity() => noPath = true;
 
         /// <summary>
-        /// Задаёт движение к цели; путь кончается у цели или через 400 тактов
+        /// Sets the motion toward the target; the path ends there or after 400 ticks
         /// </summary>
         public void OnUpdateNavigation()
         {

@@ -6,7 +6,7 @@ using VelleMex.World.Block;
 namespace VelleMex.Entity.AI.PathFinding
 {
     /// <summary>
-    /// Навигатор по земле: вода и закрытые двери на пути по флагам
+    /// Ground navigator: water and closed doors on the way as its flags say
     /// </summary>
     public class PathNavigateGround : PathNavigate
     {

@@ -1,7 +1,7 @@
 namespace VelleMex.World.Gen.Layer
 {
     /// <summary>
-    /// Биомы по ячейкам 64 x 64 блока, выбранным от сида
+    /// Biomes of 64 x 64 block cells, chosen from the seed
     /// </summary>
     public class GenLayer
     {
@@ -12,7 +12,7 @@ namespace VelleMex.World.Gen.Layer
         public GenLayer(long seed) => this.seed = seed;
 
         /// <summary>
-        /// Номера биомов области w x h, построчно по z
+        /// Biome ids of the w x h area, row by row along z
         /// </summary>
         public int[] GetInts(int x, int z, int w, int h)
         {
@@ -28,7 +28,7 @@ namespace VelleMex.World.Gen.Layer
         }
 
         /// <summary>
-        /// Биом ячейки: 10% море, 50% равнина, 40% горы
+        /// Biome of a cell: 10% sea, 50% plain, 40% mountains
         /// </summary>
         public int GetCell(int cellX, int cellZ)
         {

@@ -8,12 +8,12 @@ using VelleMex.World.Gen.Layer;
 namespace VelleMex.World.Gen.Structure
 {
     /// <summary>
-    /// Генератор построек: места ищутся один раз в области 4096 блоков, строятся при генерации чанков
+    /// Structure sites are found once in the 4096-block area and built as chunks generate
     /// </summary>
     public abstract class MapGenStructure
     {
         /// <summary>
-        /// На сколько чанков от начального может лежать постройка
+        /// How many chunks from its start chunk a structure reaches
         /// </summary>
         protected int range = 8;
         protected Rand rand;
@@ -47,7 +47,7 @@ namespace VelleMex.World.Gen.Structure
         protected void InitLoading4096(GenLayer genLayerBiome) => InitList(Find((x, z) => InitCheckDebug(genLayerBiome, x, z)));
 
         /// <summary>
-        /// Проверяет все чанки области 4096 блоков вокруг начала координат
+        /// Checks every chunk of the 4096-block area around the origin
         /// </summary>
         private List<StructureBase.Location> Find(Func<int, int, int> check)
         {
@@ -74,7 +74,7 @@ namespace VelleMex.World.Gen.Structure
         }
 
         /// <summary>
-        /// Строит в чанке части построек, начальный чанк которых в пределах range
+        /// Builds in the chunk the parts of structures whose start chunk is within range
         /// </summary>
         public void Generate(ChunkBase chunk)
         {

@@ -7,7 +7,7 @@ using VelleMex.World.Chunk;
 namespace VelleMex.World.Gen.Structure
 {
     /// <summary>
-    /// Собирает блоки постройки относительно начала и направления, затем переносит их в чанк
+    /// Collects a structure's blocks relative to its start and direction, then copies them into chunks
     /// </summary>
     public static class StructureBase
     {
@@ -18,7 +18,7 @@ namespace VelleMex.World.Gen.Structure
         }
 
         /// <summary>
-        /// Куда смотрит перед постройки: Turn0 +z, Turn90 +x, Turn180 -z, Turn270 -x
+        /// Where the front faces: Turn0 +z, Turn90 +x, Turn180 -z, Turn270 -x
         /// </summary>
         public enum Direction
         {
@@ -37,7 +37,7 @@ namespace VelleMex.World.Gen.Structure
         }
 
         /// <summary>
-        /// Блок в координатах постройки, z - вперёд по направлению
+        /// A block in structure coordinates, z forward along the direction
         /// </summary>
         public static void SetBlock(int x, int y, int z, EnumBlock eBlock)
         {
@@ -47,7 +47,7 @@ namespace VelleMex.World.Gen.Structure
         }
 
         /// <summary>
-        /// Переносит в чанк только его блоки
+        /// Copies only the blocks that fall in the chunk
         /// </summary>
         public static void ImportWorld(int chunkX, int chunkZ, ChunkBase chunk)
         {

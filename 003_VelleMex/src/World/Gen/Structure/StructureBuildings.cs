@@ -6,7 +6,7 @@ namespace VelleMex.World.Gen.Structure
     public static class StructureBuildings
     {
         /// <summary>
-        /// Особняк 13 x 13 на фундаменте 19 x 19, дверь спереди, внутри ящик, печь и факел
+        /// A 13 x 13 house on a 19 x 19 foundation, the door in front, a box, a furnace and a torch inside
         /// </summary>
         public static void GenMansion(int depth, int rise, Rand rand)
         {
