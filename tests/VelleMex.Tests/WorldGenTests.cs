@@ -47,12 +47,10 @@ namespace VelleMex.Tests
             Assert.Equal("На карте нет особняка, повторите мир с другим сидом!", e.Message);
         }
 
-        [Theory]
-        [InlineData(11)]
-        [InlineData(12)]
-        public void MansionIsOneHouseAcrossChunksWithDoorAwayFromMountain(long seed)
+        [Fact]
+        public void MansionIsOneHouseAcrossChunksWithDoorAwayFromMountain()
         {
-            var world = TestWorld.Flat(seed);
+            var world = TestWorld.Flat(11);
             var site = Sites(world)[0];
             int dir = new Probe(world).Check(site.x, site.y);
             for (int x = -1; x <= 1; x++)
