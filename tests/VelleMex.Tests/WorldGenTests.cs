@@ -50,7 +50,8 @@ namespace VelleMex.Tests
         [Fact]
         public void MansionIsOneHouseAcrossChunksWithDoorAwayFromMountain()
         {
-            var world = TestWorld.Flat(11);
+            // Seed 13 turns this mansion by Turn270, its door to the west.
+            var world = TestWorld.Flat(13);
             var site = Sites(world)[0];
             int dir = new Probe(world).Check(site.x, site.y);
             for (int x = -1; x <= 1; x++)
