@@ -48,15 +48,20 @@ namespace VelleMex.World.Chunk
         /// </summary>
         public void SetBlockState(int x, int y, int z, BlockState state)
         {
-            data[y << 8 | z << 4 | x] = (ushort)(state.id | state.met << 12);
-            BlockPos pos = new BlockPos(x, y, z);
-            if (state.id != (int)EnumBlock.Box)
+            int index = y << 8 | z << 4 | x;
+            bool wasBox = (data[index] & 0xFFF) == (int)EnumBlock.Box;
+            data[index] = (ushort)(state.id | state.met << 12);
+            if (wasBox != (state.id == (int)EnumBlock.Box))
             {
-                tileEntities.Remove(pos);
-            }
-            else if (!tileEntities.ContainsKey(pos))
-            {
-                tileEntities[pos] = new TileEntityStorage();
+                BlockPos pos = new BlockPos(x, y, z);
+                if (wasBox)
+                {
+                    tileEntities.Remove(pos);
+                }
+                else
+                {
+                    tileEntities[pos] = new TileEntityStorage();
+                }
             }
         }
 
