@@ -153,6 +153,8 @@ namespace VelleMex.Tests
                 for (int y = 100; y < 103; y++)
                     world.SetBlockState(new BlockPos(3, y, z), new BlockState(z == 0 && y < 102 ? EnumBlock.Door : EnumBlock.Stone));
             Assert.True(poacher.GetNavigator().TryMoveToXYZ(6.5f, 100, 0.5f, 1f, false));
+            world.Tick();
+            Assert.True(TickUntil(() => poacher.Position.x > poacher.PositionPrev.x, 20));
             Assert.True(TickUntil(() => (world.GetBlockState(new BlockPos(3, 100, 0)).met & 1) == 1, 100));
             Assert.Equal(1, world.GetBlockState(new BlockPos(3, 101, 0)).met & 1);
         }

@@ -176,10 +176,10 @@ namespace VelleMex.Entity.List
 
 		public override void Update()
 		{
-			base.Update();
-			// PositionPrev is set after base.Update, so previous and current positions match at
-			// the end of every tick.
+			// PositionPrev is set before base.Update moves the poacher, so it keeps the position
+			// the tick started from.
 			PositionPrev = Position;
+			base.Update();
 			// Calm and Aggressived only set flagAggressive; the task lists change here, inside
 			// Update, so that state switches happen at one point in the tick.
 			if (aggressive != flagAggressive)
