@@ -30,7 +30,7 @@ namespace MvkRunServer
             this.InitializeComponent();
 
             this.locServer = new LocalServer();
-            this.locServer.Loged += this.LocServer_Loged;
+            this.locServer.Logged += this.LocServer_Logged;
             this.locServer.LogDebug += this.LocServer_LogDebug;
 
             Client.InitializedAll();
@@ -52,11 +52,11 @@ namespace MvkRunServer
             this.textBoxLogServer.Text = e.Text;
         }
 
-        private void LocServer_Loged(object sender, StringEventArgs e)
+        private void LocServer_Logged(object sender, StringEventArgs e)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new StringEventHandler(this.LocServer_Loged), new object[] { sender, e });
+                this.Invoke(new StringEventHandler(this.LocServer_Logged), new object[] { sender, e });
                 return;
             }
 

@@ -15,7 +15,7 @@ namespace NorroVel
     /// </summary>
     public class LocalServer
     {
-        public event StringEventHandler Loged;
+        public event StringEventHandler Logged;
         public event StringEventHandler LogDebug;
 
         public bool IsStartWorld { get; private set; }
@@ -132,6 +132,6 @@ namespace NorroVel
             exiting = true;
         }
 
-        private void Log(string text) => Loged?.Invoke(this, new StringEventArgs(text));
+        private void Log(string text) => Logged?.Invoke(this, new StringEventArgs(text));
     }
 }

@@ -17,7 +17,7 @@ namespace VelleMex.Tests
         public ServerTests()
         {
             MvkStatic.OverviewChunkMaxNet = 2;
-            server.Loged += (sender, e) => log.Add(e.Text);
+            server.Logged += (sender, e) => log.Add(e.Text);
         }
 
         private string WaitLog(string start)

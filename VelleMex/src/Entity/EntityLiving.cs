@@ -44,16 +44,16 @@ namespace VelleMex.Entity
 
         protected EntityLiving(WorldBase world) : base(world)
         {
-            health = GetHelathMax();
+            health = GetHealthMax();
             navigator = InitNavigate(world);
             lookHelper = new EntityLookHelper(this);
         }
 
-        protected virtual float GetHelathMax() => 20f;
+        protected virtual float GetHealthMax() => 20f;
 
         public float GetHealth() => health;
 
-        public void HealthAdd(float amount) => health = Math.Min(health + amount, GetHelathMax());
+        public void HealthAdd(float amount) => health = Math.Min(health + amount, GetHealthMax());
 
         protected virtual PathNavigate InitNavigate(WorldBase worldIn) => new PathNavigateGround(this, worldIn);
 

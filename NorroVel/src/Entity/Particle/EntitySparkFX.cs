@@ -40,12 +40,12 @@ namespace NorroVel.Entity.Particle
             // On average every fourth tick the frame index advances one step and stops at 7.
             if (this.rand.Next(4) == 0)
             {
-                int num = textureUV.x;
-                if (num < 7)
+                int frame = textureUV.x;
+                if (frame < 7)
                 {
                     // Frames 0 and 1 push green and blue up. From frame 2 on, the color becomes a
                     // random grey and the fixed brightness is dropped.
-                    if (num < 2)
+                    if (frame < 2)
                     {
                         color.y += 0.1f;
                         color.z += 0.2f;
@@ -56,9 +56,9 @@ namespace NorroVel.Entity.Particle
                         begin = false;
                     }
                     particleScale *= 0.9f;
-                    num++;
+                    frame++;
                 }
-                textureUV = new vec2i(num, textureUV.y);
+                textureUV = new vec2i(frame, textureUV.y);
             }
         }
 

@@ -23,23 +23,23 @@ namespace VelleMex.Entity.AI
 		/// <summary>
 		/// Расстояние вистрела
 		/// </summary>
-		private readonly int distantionSq;
+		private readonly int shotDistanceSq;
 
 		/// <summary>
 		/// Расстояние вистрела при повороте тела
 		/// </summary>
-		private readonly int distantion;
+		private readonly int shotDistance;
 
 		/// <summary>
 		/// Бросать
 		/// </summary>
 		private bool isThrower;
 
-		public EntityAIAttackMusket(EntityLiving entity, int distantion = 50)
+		public EntityAIAttackMusket(EntityLiving entity, int shotDistance = 50)
 		{
 			this.entity = entity;
-			this.distantion = distantion;
-			this.distantionSq = distantion * distantion;
+			this.shotDistance = shotDistance;
+			this.shotDistanceSq = shotDistance * shotDistance;
 			// Mutex bits 0 let this task run alongside movement tasks such as followPlayer.
 			SetMutexBits(0);
 		}
@@ -72,7 +72,7 @@ namespace VelleMex.Entity.AI
 					if (worldServer != null)
 					{
 						isThrower = false;
-						if (entity.IsEntityVisible(entityLiving, distantion, true, entity.World.Rnd.NextBool()))
+						if (entity.IsEntityVisible(entityLiving, shotDistance, true, entity.World.Rnd.NextBool()))
 						{
 							Rand rand = entity.World.Rnd;
 							entity.SetRotationHead(
@@ -112,12 +112,12 @@ namespace VelleMex.Entity.AI
 		private bool LookPositionWithEntity(EntityLiving entityLiving)
 		{
 			float distanceSq = entity.GetDistanceSq(entityLiving.Position.x, entityLiving.Position.y, entityLiving.Position.z);
-			// Squared distance is compared with distantionSq (2500 for the default 50) to avoid a
+			// Squared distance is compared with shotDistanceSq (2500 for the default 50) to avoid a
 			// square root unless the target is between 1 and 50 blocks away.
-			if (distanceSq > 1.0f && distanceSq < distantionSq)
+			if (distanceSq > 1.0f && distanceSq < shotDistanceSq)
 			{
 				distanceSq = Mth.Sqrt(distanceSq);
-				if (entity.IsEntityVisible(entityLiving, distantion, true, entity.World.Rnd.NextBool(), distanceSq))
+				if (entity.IsEntityVisible(entityLiving, shotDistance, true, entity.World.Rnd.NextBool(), distanceSq))
 				{
 					entity.GetLookHelper().SetLookPositionWithEntity(entityLiving, 30.0f, 5.0f, 0.0f);
 					entity.UpLastAttacker();

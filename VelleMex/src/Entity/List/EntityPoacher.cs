@@ -53,7 +53,7 @@ namespace VelleMex.Entity.List
 		/// <summary>
 		/// Звуки
 		/// </summary>
-		private static readonly AssetsSample[] samplesSay1 = {
+		private static readonly AssetsSample[] samplesSay = {
 			AssetsSample.MobPoacherAttack,
 			AssetsSample.MobPoacherStand,
 			AssetsSample.MobPoacherComeOver,
@@ -162,14 +162,14 @@ namespace VelleMex.Entity.List
 			PathNavigateGround pathNavigateGround = new PathNavigateGround(this, worldIn);
 			pathNavigateGround.CanSwim(true);
 			pathNavigateGround.SetAvoidWater(false);
-			pathNavigateGround.SetThroughDdoor(true);
+			pathNavigateGround.SetThroughDoor(true);
 			return pathNavigateGround;
 		}
 
 		/// <summary>
 		/// Returns the maximum HP of this entity
 		/// </summary>
-		protected override float GetHelathMax()
+		protected override float GetHealthMax()
 		{
 			return 50.0f;
 		}
@@ -295,9 +295,9 @@ namespace VelleMex.Entity.List
 
 		public override void PlaySoundSay(EnumSoundSay enumSay)
 		{
-			// The EnumSoundSay value is used as an index into samplesSay1, so the enum order must
+			// The EnumSoundSay value is used as an index into samplesSay, so the enum order must
 			// match that array.
-			PlaySound(samplesSay1[(int)enumSay], 1.0f, 1.0f);
+			PlaySound(samplesSay[(int)enumSay], 1.0f, 1.0f);
 		}
 
 		protected override AssetsSample SampleHurt()
@@ -355,8 +355,8 @@ namespace VelleMex.Entity.List
 			int length = -1;
 			int plus = 0;
 			{
-				bool coincidence = World.GetEntitiesWithinAABB(ChunkBase.EnumEntityClassAABB.EntityPlayer, BoundingBox.Expand(new vec3(20.0f)), Id).Count > 0;
-				if (!coincidence)
+				bool playerNear = World.GetEntitiesWithinAABB(ChunkBase.EnumEntityClassAABB.EntityPlayer, BoundingBox.Expand(new vec3(20.0f)), Id).Count > 0;
+				if (!playerNear)
 				{
 					for (int i = 1; i < 8; i++)
 					{
@@ -379,7 +379,7 @@ namespace VelleMex.Entity.List
 							tileEntityStorage.SetStackInSlot(i, null);
 							continue;
 						}
-						if (coincidence)
+						if (playerNear)
 						{
 							interesting = true;
 							tileEntityStorage.SetStackInSlot(i, null);
@@ -394,7 +394,7 @@ namespace VelleMex.Entity.List
 						}
 					}
 				}
-				if (!coincidence)
+				if (!playerNear)
 				{
 					for (int i = 0; i < 8; i++)
 					{
@@ -546,14 +546,14 @@ namespace VelleMex.Entity.List
 					{
 						// The Cloth value is used directly as the enumItems index, so EnumCloth
 						// order must line up with that array.
-						int numSlots = (int)itemUniCloth.Cloth;
-						if (enumItems[numSlots] != EnumItem.Block)
+						int slot = (int)itemUniCloth.Cloth;
+						if (enumItems[slot] != EnumItem.Block)
 						{
 							// An empty slot is always filled; an occupied slot is replaced with a
 							// 50% chance.
-							if (Inventory.GetClothInventory(numSlots) == null || rand.NextBool())
+							if (Inventory.GetClothInventory(slot) == null || rand.NextBool())
 							{
-								Inventory.SetClothInventory(numSlots, itemStack);
+								Inventory.SetClothInventory(slot, itemStack);
 								return true;
 							}
 						}

@@ -20,7 +20,7 @@ namespace VelleMex.Entity.AI.PathFinding
 
         public void SetAvoidWater(bool avoidWater) => this.avoidWater = avoidWater;
 
-        public void SetThroughDdoor(bool throughDoor) => this.throughDoor = throughDoor;
+        public void SetThroughDoor(bool throughDoor) => this.throughDoor = throughDoor;
 
         protected override bool CanNavigate(vec3 from, vec3 to)
         {
