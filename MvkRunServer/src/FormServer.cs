@@ -71,7 +71,7 @@ namespace MvkRunServer
         {
             // This must be set before StartServer so the new world uses the chosen view distance.
             MvkStatic.OverviewChunkMaxNet = (int)this.numericUpDownOverview.Value;
-            this.locServer.StartServer((byte)1, Client.GetIndexVersion(), true);
+            this.locServer.StartServer(1, Client.GetIndexVersion(), true);
             this.locServer.OpenNet((int)this.numericUpDownPort.Value);
         }
 

@@ -81,43 +81,41 @@ namespace VelleMex.Entity.AI
 			float distanceEntity = 0.0f;
 			for (int i = 0; i < listEntity.Count; i++)
 			{
+				EntityLiving entityLiving = listEntity[i] as EntityLiving;
+				if (entityLiving != null)
 				{
-					EntityLiving entityLiving = listEntity[i] as EntityLiving;
-					if (entityLiving != null)
+					EnumEntities type = entityLiving.GetEntityType();
+					// Only Pakan, Chemoglot and players are candidates; invisible ones and
+					// players with damage disabled are ignored.
+					if (type == EnumEntities.Pakan || type == EnumEntities.Chemoglot || entityLiving is EntityPlayer)
 					{
-						EnumEntities type = entityLiving.GetEntityType();
-						// Only Pakan, Chemoglot and players are candidates; invisible ones and
-						// players with damage disabled are ignored.
-						if (type == EnumEntities.Pakan || type == EnumEntities.Chemoglot || entityLiving is EntityPlayer)
+						if (!entityLiving.IsInvisible())
 						{
-							if (!entityLiving.IsInvisible())
+							EntityPlayer entityPlayer = entityLiving as EntityPlayer;
+							if (entityPlayer != null)
 							{
-								EntityPlayer entityPlayer = entityLiving as EntityPlayer;
-								if (entityPlayer != null)
+								if (entityPlayer.DisableDamage)
 								{
-									if (entityPlayer.DisableDamage)
+									continue;
+								}
+								// An empty-handed player more than 12 blocks from home is only
+								// warned, not attacked. A player who holds an item, or comes
+								// within 12 blocks of home, is treated as a target.
+								if (entityPlayer.InventPlayer.IsItemNull() && entityPlayer.GetDistance(entity.GetPosHome()) > distanceAggressive)
+								{
+									if (!CheckDis(entityPlayer, distanceMinPlayer, ref distanceEntity))
 									{
 										continue;
 									}
-									// An empty-handed player more than 12 blocks from home is only
-									// warned, not attacked. A player who holds an item, or comes
-									// within 12 blocks of home, is treated as a target.
-									if (entityPlayer.InventPlayer.IsItemNull() && entityPlayer.GetDistance(entity.GetPosHome()) > distanceAggressive)
-									{
-										if (!CheckDis(entityPlayer, distanceMinPlayer, ref distanceEntity))
-										{
-											continue;
-										}
-										distanceMinPlayer = distanceEntity;
-										entityPlayerFind = entityPlayer;
-										continue;
-									}
+									distanceMinPlayer = distanceEntity;
+									entityPlayerFind = entityPlayer;
+									continue;
 								}
-								if (CheckDis(entityLiving, distanceMin, ref distanceEntity))
-								{
-									distanceMin = distanceEntity;
-									entityFind = entityLiving;
-								}
+							}
+							if (CheckDis(entityLiving, distanceMin, ref distanceEntity))
+							{
+								distanceMin = distanceEntity;
+								entityFind = entityLiving;
 							}
 						}
 					}

@@ -354,140 +354,138 @@ namespace VelleMex.Entity.List
 			// against the 8-entry array.
 			int length = -1;
 			int plus = 0;
+			bool playerNear = World.GetEntitiesWithinAABB(ChunkBase.EnumEntityClassAABB.EntityPlayer, BoundingBox.Expand(new vec3(20.0f)), Id).Count > 0;
+			if (!playerNear)
 			{
-				bool playerNear = World.GetEntitiesWithinAABB(ChunkBase.EnumEntityClassAABB.EntityPlayer, BoundingBox.Expand(new vec3(20.0f)), Id).Count > 0;
-				if (!playerNear)
+				for (int i = 1; i < 8; i++)
 				{
-					for (int i = 1; i < 8; i++)
+					if (enumItems[i] != EnumItem.Block && Inventory.GetClothInventory(i) == null)
 					{
-						if (enumItems[i] != EnumItem.Block && Inventory.GetClothInventory(i) == null)
-						{
-							eItems[++length] = new EItemAmount { eItem = enumItems[i] };
-						}
+						eItems[++length] = new EItemAmount { eItem = enumItems[i] };
 					}
 				}
+			}
+			for (int i = 0; i < 8; i++)
+			{
+				ItemStack itemStack = tileEntityStorage.GetStackInSlot(i);
+				if (itemStack != null && itemStack.Item != null)
+				{
+					// A copy is passed, so the stack that gets worn is separate from the one
+					// cleared from the chest.
+					if (!wear && CanWear(itemStack.Copy()))
+					{
+						wear = true;
+						tileEntityStorage.SetStackInSlot(i, null);
+						continue;
+					}
+					if (playerNear)
+					{
+						interesting = true;
+						tileEntityStorage.SetStackInSlot(i, null);
+						continue;
+					}
+					// Only one item is ever stolen per call, and a musket is never taken.
+					if (!theftPossible && itemStack.Item.EItem != EnumItem.Musket && rand.NextBool())
+					{
+						theftPossible = true;
+						tileEntityStorage.SetStackInSlot(i, null);
+						continue;
+					}
+				}
+			}
+			if (!playerNear)
+			{
 				for (int i = 0; i < 8; i++)
 				{
 					ItemStack itemStack = tileEntityStorage.GetStackInSlot(i);
 					if (itemStack != null && itemStack.Item != null)
 					{
-						// A copy is passed, so the stack that gets worn is separate from the one
-						// cleared from the chest.
-						if (!wear && CanWear(itemStack.Copy()))
+						EnumItem itemInEnumItem = itemStack.Item.EItem;
+						if (itemInEnumItem == EnumItem.Shot)
 						{
-							wear = true;
-							tileEntityStorage.SetStackInSlot(i, null);
-							continue;
+							availableBox.shot = true;
 						}
-						if (playerNear)
+						else if (itemInEnumItem == EnumItem.Charge)
 						{
-							interesting = true;
-							tileEntityStorage.SetStackInSlot(i, null);
-							continue;
+							availableBox.charge = true;
 						}
-						// Only one item is ever stolen per call, and a musket is never taken.
-						if (!theftPossible && itemStack.Item.EItem != EnumItem.Musket && rand.NextBool())
+						else if (itemInEnumItem == EnumItem.Leather)
 						{
-							theftPossible = true;
-							tileEntityStorage.SetStackInSlot(i, null);
-							continue;
+							availableBox.leather = true;
+						}
+						else if (itemInEnumItem == EnumItem.Musket)
+						{
+							availableBox.musket = true;
+						}
+						else if (itemInEnumItem == EnumItem.CannedFood)
+						{
+							availableBox.cannedFood = true;
 						}
 					}
 				}
-				if (!playerNear)
+				if (!availableBox.musket && rand.NextBool())
+				{
+					// An amount of 0 marks a single worn item, given damage 190 to 489 when it
+					// is placed.
+					eItems[++length] = new EItemAmount
+					{
+						eItem = EnumItem.Musket,
+					};
+				}
+				if (!availableBox.shot && rand.Next(3) == 0)
+				{
+					eItems[++length] = new EItemAmount
+					{
+						eItem = EnumItem.Shot,
+						amount = rand.Next(50) + 4,
+					};
+				}
+				if (!availableBox.leather && rand.Next(3) == 0)
+				{
+					eItems[++length] = new EItemAmount
+					{
+						eItem = EnumItem.Leather,
+						amount = rand.Next(10) + 1,
+					};
+				}
+				if (length < 7 && !availableBox.cannedFood && rand.Next(3) == 0)
+				{
+					eItems[++length] = new EItemAmount
+					{
+						eItem = EnumItem.CannedFood,
+						amount = rand.Next(5) + 1,
+					};
+				}
+				if (length < 7 && !availableBox.charge && rand.Next(3) == 0)
+				{
+					eItems[++length] = new EItemAmount
+					{
+						eItem = EnumItem.Charge,
+						amount = rand.Next(20) + 1,
+					};
+				}
+				if (length > -1)
 				{
 					for (int i = 0; i < 8; i++)
 					{
 						ItemStack itemStack = tileEntityStorage.GetStackInSlot(i);
-						if (itemStack != null && itemStack.Item != null)
+						if (itemStack == null || itemStack.Item == null)
 						{
-							EnumItem itemInEnumItem = itemStack.Item.EItem;
-							if (itemInEnumItem == EnumItem.Shot)
+							// plus walks the queue in order. Stopping once plus passes length
+							// keeps stale entries from earlier calls out of the chest.
+							EItemAmount eItemAmount = eItems[plus++];
+							int amount = eItemAmount.amount;
+							int itemDamage = 0;
+							if (amount == 0)
 							{
-								availableBox.shot = true;
+								itemDamage = 190 + rand.Next(300);
+								amount = 1;
 							}
-							else if (itemInEnumItem == EnumItem.Charge)
+							tileEntityStorage.SetStackInSlot(i, new ItemStack(Items.GetItemCache(eItemAmount.eItem), amount, itemDamage));
+							destroy = true;
+							if (plus > length)
 							{
-								availableBox.charge = true;
-							}
-							else if (itemInEnumItem == EnumItem.Leather)
-							{
-								availableBox.leather = true;
-							}
-							else if (itemInEnumItem == EnumItem.Musket)
-							{
-								availableBox.musket = true;
-							}
-							else if (itemInEnumItem == EnumItem.CannedFood)
-							{
-								availableBox.cannedFood = true;
-							}
-						}
-					}
-					if (!availableBox.musket && rand.NextBool())
-					{
-						// An amount of 0 marks a single worn item, given damage 190 to 489 when it
-						// is placed.
-						eItems[++length] = new EItemAmount
-						{
-							eItem = EnumItem.Musket,
-						};
-					}
-					if (!availableBox.shot && rand.Next(3) == 0)
-					{
-						eItems[++length] = new EItemAmount
-						{
-							eItem = EnumItem.Shot,
-							amount = rand.Next(50) + 4,
-						};
-					}
-					if (!availableBox.leather && rand.Next(3) == 0)
-					{
-						eItems[++length] = new EItemAmount
-						{
-							eItem = EnumItem.Leather,
-							amount = rand.Next(10) + 1,
-						};
-					}
-					if (length < 7 && !availableBox.cannedFood && rand.Next(3) == 0)
-					{
-						eItems[++length] = new EItemAmount
-						{
-							eItem = EnumItem.CannedFood,
-							amount = rand.Next(5) + 1,
-						};
-					}
-					if (length < 7 && !availableBox.charge && rand.Next(3) == 0)
-					{
-						eItems[++length] = new EItemAmount
-						{
-							eItem = EnumItem.Charge,
-							amount = rand.Next(20) + 1,
-						};
-					}
-					if (length > -1)
-					{
-						for (int i = 0; i < 8; i++)
-						{
-							ItemStack itemStack = tileEntityStorage.GetStackInSlot(i);
-							if (itemStack == null || itemStack.Item == null)
-							{
-								// plus walks the queue in order. Stopping once plus passes length
-								// keeps stale entries from earlier calls out of the chest.
-								EItemAmount eItemAmount = eItems[plus++];
-								int amount = eItemAmount.amount;
-								int itemDamage = 0;
-								if (amount == 0)
-								{
-									itemDamage = 190 + rand.Next(300);
-									amount = 1;
-								}
-								tileEntityStorage.SetStackInSlot(i, new ItemStack(Items.GetItemCache(eItemAmount.eItem), amount, itemDamage));
-								destroy = true;
-								if (plus > length)
-								{
-									break;
-								}
+								break;
 							}
 						}
 					}

@@ -83,7 +83,7 @@ namespace VelleMex.Item.List
         {
             // Only the server spends the charge and swaps the item, so a charge is never spent
             // twice.
-            if (!worldIn.IsRemote && worldIn is WorldServer worldServer && stack.Item.EItem == EnumItem.Musket
+            if (!worldIn.IsRemote && worldIn is WorldServer && stack.Item.EItem == EnumItem.Musket
                 && playerIn.InventPlayer.SpendItemToInventory(Items.GetItemCache(EnumItem.Charge), true))
             {
                 worldIn.PlaySoundFireIgnite(playerIn.GetPositionCenter(), false);

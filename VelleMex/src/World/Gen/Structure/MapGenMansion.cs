@@ -189,19 +189,19 @@ namespace VelleMex.World.Gen.Structure
                     // west, east, north, south and the first match wins. -1 means no mansion here.
                     if (chunkProvider.GetBiome(rangeX - 24, rangeZ + 8) == EnumBiome.Mountains)
                     {
-                        return 1;
+                        return (int)StructureBase.Direction.Turn90;
                     }
                     else if (chunkProvider.GetBiome(rangeX + 40, rangeZ + 8) == EnumBiome.Mountains)
                     {
-                        return 3;
+                        return (int)StructureBase.Direction.Turn270;
                     }
                     else if (chunkProvider.GetBiome(rangeX + 8, rangeZ - 24) == EnumBiome.Mountains)
                     {
-                        return 0;
+                        return (int)StructureBase.Direction.Turn0;
                     }
                     else if (chunkProvider.GetBiome(rangeX + 8, rangeZ + 40) == EnumBiome.Mountains)
                     {
-                        return 2;
+                        return (int)StructureBase.Direction.Turn180;
                     }
                 }
             }
@@ -209,8 +209,7 @@ namespace VelleMex.World.Gen.Structure
         }
 
         /// <summary>
-        /// Same rules as InitCheck, reading the biome layer directly: 2 is taken as plain and 10 as
-        /// mountains, matching the biome checks above.
+        /// Same rules as InitCheck, reading the biome layer directly.
         /// </summary>
         protected override int InitCheckDebug(GenLayer genLayerBiome, int rangeX, int rangeZ)
         {
@@ -235,27 +234,27 @@ namespace VelleMex.World.Gen.Structure
             {
                 rangeX *= 16;
                 rangeZ *= 16;
-                if (genLayerBiome.GetInts(rangeX + 8, rangeZ + 8, 1, 1)[0] == 2
-                    && genLayerBiome.GetInts(rangeX - 8, rangeZ + 8, 1, 1)[0] == 2
-                    && genLayerBiome.GetInts(rangeX + 24, rangeZ + 8, 1, 1)[0] == 2
-                    && genLayerBiome.GetInts(rangeX + 8, rangeZ - 8, 1, 1)[0] == 2
-                    && genLayerBiome.GetInts(rangeX + 8, rangeZ + 24, 1, 1)[0] == 2)
+                if (genLayerBiome.GetInts(rangeX + 8, rangeZ + 8, 1, 1)[0] == (int)EnumBiome.Plain
+                    && genLayerBiome.GetInts(rangeX - 8, rangeZ + 8, 1, 1)[0] == (int)EnumBiome.Plain
+                    && genLayerBiome.GetInts(rangeX + 24, rangeZ + 8, 1, 1)[0] == (int)EnumBiome.Plain
+                    && genLayerBiome.GetInts(rangeX + 8, rangeZ - 8, 1, 1)[0] == (int)EnumBiome.Plain
+                    && genLayerBiome.GetInts(rangeX + 8, rangeZ + 24, 1, 1)[0] == (int)EnumBiome.Plain)
                 {
-                    if (genLayerBiome.GetInts(rangeX - 24, rangeZ + 8, 1, 1)[0] == 10)
+                    if (genLayerBiome.GetInts(rangeX - 24, rangeZ + 8, 1, 1)[0] == (int)EnumBiome.Mountains)
                     {
-                        return 1;
+                        return (int)StructureBase.Direction.Turn90;
                     }
-                    else if (genLayerBiome.GetInts(rangeX + 40, rangeZ + 8, 1, 1)[0] == 10)
+                    else if (genLayerBiome.GetInts(rangeX + 40, rangeZ + 8, 1, 1)[0] == (int)EnumBiome.Mountains)
                     {
-                        return 3;
+                        return (int)StructureBase.Direction.Turn270;
                     }
-                    else if (genLayerBiome.GetInts(rangeX + 8, rangeZ - 24, 1, 1)[0] == 10)
+                    else if (genLayerBiome.GetInts(rangeX + 8, rangeZ - 24, 1, 1)[0] == (int)EnumBiome.Mountains)
                     {
-                        return 0;
+                        return (int)StructureBase.Direction.Turn0;
                     }
-                    else if (genLayerBiome.GetInts(rangeX + 8, rangeZ + 40, 1, 1)[0] == 10)
+                    else if (genLayerBiome.GetInts(rangeX + 8, rangeZ + 40, 1, 1)[0] == (int)EnumBiome.Mountains)
                     {
-                        return 2;
+                        return (int)StructureBase.Direction.Turn180;
                     }
                 }
             }
